@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class HasImage : MonoBehaviour {
+	public bool HasAnImage = false;
+}

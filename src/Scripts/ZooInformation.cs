@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ZooInformation : MonoBehaviour {
+
+	public int[] zooInformation = new int[5];
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+using EduUtils.Events;
+
+public class SignMouseEvent : GenericMouseEvent<ObjectSign> {}

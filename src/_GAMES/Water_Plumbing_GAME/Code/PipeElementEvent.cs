@@ -1,0 +1,7 @@
+using EduUtils.Events;
+using UnityEngine;
+using EduUtils.GameUtil;
+
+public class PipeElementEvent : GenericMouseEvent<PipeElement>  { 
+   
+}

@@ -1,0 +1,5 @@
+namespace EduUtils.Interface {
+	public interface ILanguageTable {
+		string getText(string token);
+	}
+}
