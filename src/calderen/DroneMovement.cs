@@ -1,10 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using EduUtils.Interface;
 using EduUtils.Interface.Data;
 using EduUtils.Sound;
 using EduUtils.GameUtil;
-using EduUtils.Assets;
 using EduUtils.Data;
 using EduUtils.Visual;
 using EduUtils.Common;

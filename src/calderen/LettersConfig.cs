@@ -1,16 +1,12 @@
 using UnityEngine;
-using UnityEngine.UI;
 using EduUtils.Interface;
 using EduUtils.Interface.Data;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
-using EduUtils.Animation;
 using EduUtils.Sound;
 using EduUtils.Events;
 using EduUtils.Data;
-using EduUtils.Interpreters;
 using EduUtils.Common;
-using EduUtils.Data.Parsers;
 using System.Collections.Generic;
 using DG.Tweening;
 

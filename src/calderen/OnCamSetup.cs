@@ -1,17 +1,12 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections;
 using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.GameUtil;
-using EduUtils.Assets;
 using EduUtils.Data;
 using EduUtils.Visual;
 using EduUtils.Events;
-using EduUtils.Animation;
 using DG.Tweening;
-using EduUtils.Data.Parsers;
-using EduUtils.Interpreters;
 using System.Collections.Generic;
 using EduUtils.Common;
 

@@ -8,6 +8,7 @@ using EduUtils.Visual;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Interface;
+using Interface = EduUtils.Interface;
 
 public class PandaHoneyHunting : MainGameScript
 {

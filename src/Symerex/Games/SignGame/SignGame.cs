@@ -8,6 +8,7 @@ using EduUtils.Events;
 using EduUtils.Visual;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
+using Interface = EduUtils.Interface;
 using System.Collections.Generic;
 
 public class SignGame : MainGameScript

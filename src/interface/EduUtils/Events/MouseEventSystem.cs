@@ -24,6 +24,7 @@ namespace EduUtils.Events {
 		PRESSED,
 		UP,
         EXIT,
+        MouseDown = DOWN, MOUSE_DOWN = DOWN, MOUSE_UP = UP, click = CLICK, MOUSE_CLICK = CLICK,
     }
 		
 	public enum KeyboardEventType {

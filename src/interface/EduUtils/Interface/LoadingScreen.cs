@@ -1,9 +1,6 @@
 using UnityEngine;
-using EduUtils.Tween;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
-using UnityEngine.SocialPlatforms;
-using EduUtils.kcp_UI;
 
 namespace EduUtils.Interface {
     public interface ILoadingScreen {

@@ -1,12 +1,10 @@
 using UnityEngine;
 using EduUtils.GameUtil;
-using Visual;
 using DG.Tweening;
 using System.Collections.Generic;
 using EduUtils.Visual;
 using EduUtils.Events;
 using EduUtils.Sound;
-using EduUtils.Utils;
 using EduUtils.Interface.Data;
 using EduUtils.Interface;
 

@@ -2,13 +2,11 @@ using UnityEngine;
 using System.Collections;
 using EduUtils.GameUtil;
 using DG.Tweening;
-using Visual;
 
 using System.Collections.Generic;
 using EduUtils.Visual;
 using EduUtils.Events;
 using EduUtils.Sound;
-using EduUtils.Utils;
 using EduUtils.Interface.Data;
 using EduUtils.Interface;
 

@@ -5,7 +5,6 @@ using EduUtils.GameUtil;
 using EduUtils.Events;
 using EduUtils.Interface;
 using EduUtils.Interface.Data;
-using EduUtils.Interface.Menu;
 using EduUtils.Visual;
 using DG.Tweening;
 using EduUtils.Sound;

@@ -4,7 +4,6 @@ using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Interface.Data;
-using EduUtils.Interface.Menu;
 using DG.Tweening;
 using EduUtils.Sound;
 using EduUtils.Visual;

@@ -1,0 +1,10 @@
+namespace EduUtils.GameUtil {
+    public class GridPoint {
+        public int x, y;
+
+        public GridPoint(int x, int y) {
+            this.x = x;
+            this.y = y;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace EduUtils.Interface.InterfacePlayList {
+    public class InterfaceAction {
+    }
+}

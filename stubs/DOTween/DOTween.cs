@@ -1,0 +1,60 @@
+// A small working replacement for DOTween (DG.Tweening), written for this project's callers: the tween list and its runner.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DG.Tweening {
+    public static class DOTween {
+        static readonly List<Tweener> tweens = new List<Tweener>();
+        static DOTweenRunner runner;
+
+        public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration) {
+            return add(null, duration, () => {
+                float from = getter();
+                return t => setter(Tweener.lerp(from, endValue, t));
+            });
+        }
+
+        // Stops the tweens of target; complete = true first jumps them to the end and calls their OnComplete.
+        public static void Kill(object target, bool complete = false) {
+            if (target == null)
+                return;
+            foreach (Tweener tween in tweens.ToArray()) {
+                if (!tween.alive || !ReferenceEquals(tween.target, target))
+                    continue;
+                if (complete)
+                    tween.complete();
+                else
+                    tween.alive = false;
+            }
+        }
+
+        internal static Tweener add(object target, float duration, Func<Action<float>> setup) {
+            // The host can reset the world, destroying the runner: start again without the old tweens.
+            if (runner == null) {
+                tweens.Clear();
+                GameObject go = new GameObject("[DOTween]");
+                go.hideFlags = HideFlags.HideInHierarchy;
+                runner = go.AddComponent<DOTweenRunner>();
+            }
+            Tweener tween = new Tweener(target, duration, setup);
+            tweens.Add(tween);
+            return tween;
+        }
+
+        // Each frame: advances every live tween made before this frame (tweens made now wait for the next one).
+        internal static void update() {
+            foreach (Tweener tween in tweens.ToArray()) {
+                if (tween.alive && tween.createdFrame < Time.frameCount)
+                    tween.step(Time.deltaTime);
+            }
+            tweens.RemoveAll(tween => !tween.alive);
+        }
+    }
+
+    class DOTweenRunner : MonoBehaviour {
+        void Update() {
+            DOTween.update();
+        }
+    }
+}

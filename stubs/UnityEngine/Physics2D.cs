@@ -1,0 +1,169 @@
+// Stand-in for Unity's 2D physics (UnityEngine): colliders with world bounds, point hits for the mouse,
+// OnTriggerEnter2D when two colliders begin to overlap, and Rigidbody2D falling with gravity.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public abstract class Collider2D : Behaviour {
+        public Vector2 offset;
+        public bool isTrigger;
+
+        public abstract Bounds bounds { get; }
+
+        public abstract bool OverlapPoint(Vector2 point);
+
+        internal Vector3 Center { get { return transform.TransformPoint(offset); } }
+    }
+
+    public class BoxCollider2D : Collider2D {
+        public Vector2 size = Vector2.one;
+
+        public override Bounds bounds {
+            get {
+                Vector2 h = size * 0.5f;
+                return Physics.Enclose(new Vector2[] {
+                    offset + new Vector2(-h.x, -h.y), offset + new Vector2(h.x, -h.y),
+                    offset + new Vector2(h.x, h.y), offset + new Vector2(-h.x, h.y) }, transform);
+            }
+        }
+
+        public override bool OverlapPoint(Vector2 point) {
+            Vector3 scale = transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f)
+                return false;
+            Vector3 p = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z));
+            return Math.Abs(p.x - offset.x) <= size.x / 2 && Math.Abs(p.y - offset.y) <= size.y / 2;
+        }
+    }
+
+    public class CircleCollider2D : Collider2D {
+        public float radius = 0.5f;
+
+        internal float WorldRadius {
+            get {
+                Vector3 s = transform.lossyScale;
+                return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+            }
+        }
+
+        public override Bounds bounds {
+            get {
+                float r = WorldRadius;
+                Vector3 c = Center;
+                return new Bounds(new Vector3(c.x, c.y, 0), new Vector3(2 * r, 2 * r, 0));
+            }
+        }
+
+        public override bool OverlapPoint(Vector2 point) {
+            Vector3 c = Center;
+            return WorldRadius > 0f && Vector2.Distance(new Vector2(c.x, c.y), point) <= WorldRadius;
+        }
+    }
+
+    public class PolygonCollider2D : Collider2D {
+        public Vector2[] points = {
+            new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+
+        public override Bounds bounds { get { return Physics.Enclose(points, transform); } }
+
+        public override bool OverlapPoint(Vector2 point) {
+            Vector3 scale = transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f)
+                return false;
+            Vector3 p = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z)) - (Vector3)offset;
+            bool inside = false;
+            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
+                if ((points[i].y > p.y) != (points[j].y > p.y)
+                    && p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
+                    inside = !inside;
+            return inside;
+        }
+    }
+
+    public class Rigidbody2D : Component {
+        public Vector2 velocity;
+        public float mass = 1f;
+        public float gravityScale = 1f;
+        public bool isKinematic;
+
+        // Force mode: velocity += force / mass over one physics step.
+        public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
+    }
+
+    internal static class Physics {
+        const float Gravity = -9.81f;
+
+        internal static Bounds Enclose(Vector2[] localPoints, Transform t) {
+            Vector3 min = new Vector3(float.MaxValue, float.MaxValue, 0), max = new Vector3(float.MinValue, float.MinValue, 0);
+            foreach (Vector2 lp in localPoints) {
+                Vector3 p = t.TransformPoint(lp);
+                min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), 0);
+                max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), 0);
+            }
+            return new Bounds((min + max) / 2, max - min);
+        }
+
+        internal static void Step(HashSet<(Collider2D, Collider2D)> overlaps) {
+            List<Collider2D> colliders = new List<Collider2D>();
+            foreach (GameObject go in World.objects.ToArray())
+                if (go.activeInHierarchy)
+                    foreach (Component c in go.components.ToArray()) {
+                        if (c is Rigidbody2D body && !body.isKinematic) {
+                            body.velocity += new Vector2(0, Gravity * body.gravityScale * Time.fixedDeltaTime);
+                            go.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
+                        }
+                        if (c is Collider2D col && col.enabled)
+                            colliders.Add(col);
+                    }
+            Triggers(colliders, overlaps);
+        }
+
+        // OnTriggerEnter2D goes to both objects when two colliders begin to overlap; only pairs where one side
+        // listens are looked at.
+        static void Triggers(List<Collider2D> colliders, HashSet<(Collider2D, Collider2D)> overlaps) {
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>();
+            foreach (Collider2D a in colliders) {
+                if (!Listens(a.gameObject))
+                    continue;
+                foreach (Collider2D b in colliders) {
+                    if (a.gameObject == b.gameObject || !Overlap(a, b))
+                        continue;
+                    var key = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+                    if (now.Add(key) && !overlaps.Contains(key))
+                        entered.Add(key);
+                }
+            }
+            overlaps.Clear();
+            overlaps.UnionWith(now);
+            foreach (var (a, b) in entered) {
+                if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+                    World.SendToObject(a.gameObject, "OnTriggerEnter2D", b);
+                if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
+                    World.SendToObject(b.gameObject, "OnTriggerEnter2D", a);
+            }
+        }
+
+        static bool Listens(GameObject go) {
+            foreach (Component c in go.components)
+                if (c is MonoBehaviour b && b.enabled && World.Handles(b, "OnTriggerEnter2D"))
+                    return true;
+            return false;
+        }
+
+        static bool Overlap(Collider2D a, Collider2D b) {
+            CircleCollider2D ca = a as CircleCollider2D, cb = b as CircleCollider2D;
+            if (ca != null && cb != null)
+                return Vector2.Distance(ca.Center, cb.Center) < ca.WorldRadius + cb.WorldRadius;
+            if (ca != null || cb != null) {
+                CircleCollider2D circle = ca ?? cb;
+                Bounds box = (ca != null ? b : a).bounds;
+                Vector3 c = circle.Center, min = box.min, max = box.max;
+                Vector2 nearest = new Vector2(Mathf.Clamp(c.x, min.x, max.x), Mathf.Clamp(c.y, min.y, max.y));
+                return Vector2.Distance(nearest, c) < circle.WorldRadius;
+            }
+            Bounds ba = a.bounds, bb = b.bounds;
+            return ba.min.x < bb.max.x && ba.max.x > bb.min.x && ba.min.y < bb.max.y && ba.max.y > bb.min.y;
+        }
+    }
+}
