@@ -137,7 +137,7 @@ public class FindIntruss : MainGameScript
 						sentenceIndex++;
 						Invoke("DoStart", 3f);
 						existingItems.Clear();
-                        if (sentenceIndex >= SentenceWords.Length - 1)
+                        if (sentenceIndex >= SentenceWords.Length)
                         {
                             canInvoke = false;
                             canClick = false;
