@@ -1,0 +1,35 @@
+using System.Linq;
+using EduUtils.Visual;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+    public class BeeShooterTests {
+        [Fact]
+        public void Won_by_shooting_each_ball_at_the_lowest_hex_of_its_colour() {
+            Session s = Play.Start("BeeShooter");
+            BeeShooter game = s.Get<BeeShooter>("BeeShooter");
+            while (!s.Log.Contains("Game over: 1")) {
+                s.Until(() => game.canShoot);
+                int colour = s.Get<ObjectSequence>("Ball(Clone)").CurrentChildIndex;
+                BeeShooterHex hex = game.currentHolder.GetComponentsInChildren<BeeShooterHex>()
+                    .Where(h => colour == 4 || h.beeColor == colour).OrderBy(h => h.transform.position.y).FirstOrDefault();
+                // No hex of its colour: shoot it away to the left.
+                Vector3 at = hex != null ? hex.transform.position : new Vector3(-8, 0, 0);
+                s.ClickAt(at.x, at.y);
+            }
+            s.Ends(1);
+            Assert.Equal(3, s.Lives());
+        }
+
+        [Fact]
+        public void Lost_when_the_hexes_reach_the_line_three_times() {
+            Session s = Play.Start("BeeShooter");
+            s.Until(() => s.Log.Contains("end level bad!"));
+            Assert.Equal(2, s.Lives());
+            s.Ends(0, 90);
+            Assert.Equal(3, s.Log.Count(line => line == "end level bad!"));
+        }
+    }
+}
