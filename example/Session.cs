@@ -27,7 +27,7 @@ namespace Example {
                 Log.Add(line);
                 output.WriteLine(line);
             };
-            Games[game]();
+            Host.Load(Games[game]);
             Host.Step();
         }
 

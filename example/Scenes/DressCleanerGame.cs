@@ -31,7 +31,6 @@ namespace Example {
             for (int i = 0; i < 4; i++) {
                 game.buttons[i] = Scene.Sequence("Button" + i, null, -6 + 4 * i, -3.5f, "Off", "On");
                 game.buttons[i].gameObject.AddComponent<BoxCollider2D>().size = new Vector2(3, 1.5f);
-                game.buttons[i].setCurrentChildIndex(0); // its children are Off and On, before any group comes
             }
             Transform dress = Scene.Make("Dress", null, 2, 1.5f).transform;
             game.powders = new GameObject[game.toAsk];

@@ -21,6 +21,16 @@ namespace UnityEngine {
         // Empties the world: every object gone, time 0, input released, Random seeded.
         public static void Reset(int seed = 0) { World.Reset(seed); }
 
+        // Builds a scene as Unity loads one: every object is made first, then the active ones wake (Awake) in order.
+        public static void Load(Action buildScene) {
+            World.loading = new List<Component>();
+            buildScene();
+            List<Component> made = World.loading;
+            World.loading = null;
+            foreach (Component c in made)
+                World.Activate(c);
+        }
+
         public static void Step() { World.Step(); }
 
         public static void Run(float seconds) {
@@ -64,6 +74,7 @@ namespace UnityEngine {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int frame;
         internal static Action<string> logged;
+        internal static List<Component> loading;
 
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<Routine> routines = new List<Routine>();
@@ -107,6 +118,7 @@ namespace UnityEngine {
             overlaps.Clear();
             hovered = pressed = null;
             logged = null;
+            loading = null;
             frame = 0;
             Time.now = 0;
             Input.Reset();
@@ -213,8 +225,13 @@ namespace UnityEngine {
         }
 
         internal static void Activate(Component c) {
-            if (!c.owner.activeInHierarchy)
+            if (!c.owner.activeInHierarchy || c.destroyed)
                 return;
+            if (loading != null) {
+                if (!loading.Contains(c))
+                    loading.Add(c);
+                return;
+            }
             if (c is Behaviour b) {
                 if (!b.awoken) {
                     b.awoken = true;

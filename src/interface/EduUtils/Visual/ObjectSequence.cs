@@ -7,7 +7,7 @@ namespace EduUtils.Visual {
         int currentIndex;
         bool indexSet;
 
-        // Its direct children in order, as they were on first access.
+        // Its direct children in order, as they were when it woke (or when first asked for, if that was before).
         public GameObject[] children {
             get {
                 if (childCache == null) {
@@ -17,6 +17,10 @@ namespace EduUtils.Visual {
                 }
                 return childCache;
             }
+        }
+
+        void Awake() {
+            childCache = children;
         }
 
         // Until set, the index of the first active child (0 if none is active).
