@@ -9,7 +9,7 @@ namespace Example {
             Transform cam = Scene.Camera().transform;
             Transform prefabs = Scene.Prefabs();
             LifeHUD lives = Scene.Lives();
-            lives.transform.SetParent(cam);
+            lives.transform.parent = cam;
 
             DroneMovement drone = Scene.Box("DRONE", cam, -5, 0, 1, 0.5f).AddComponent<DroneMovement>();
             drone.lifeHUD = lives;

@@ -1,7 +1,5 @@
 // Stand-in for Unity's rendering, animation, particle and audio components (UnityEngine), headless:
 // they keep the state the scripts set; particles and sounds last their time.
-using System;
-
 namespace UnityEngine.Rendering {
     public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }
@@ -10,7 +8,6 @@ namespace UnityEngine {
     public class Material : Object {}
 
     public class Renderer : Component {
-        public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
         public Material material;
@@ -20,7 +17,7 @@ namespace UnityEngine {
 
     public class SpriteRenderer : Renderer {
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
     }
 
     public class LineRenderer : Renderer {
@@ -28,13 +25,7 @@ namespace UnityEngine {
         public float startWidth = 1f, endWidth = 1f;
         public Color startColor = Color.white, endColor = Color.white;
 
-        public int positionCount {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, value); }
-        }
-
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
     public class Animator : Behaviour {
@@ -47,18 +38,9 @@ namespace UnityEngine {
     // Plays for its duration from when its object becomes active.
     public class ParticleSystem : Component {
         public float duration = 1f;
-        public bool playOnAwake = true;
         double startTime = double.NaN;
 
-        internal override void Activated() {
-            if (playOnAwake)
-                Play();
-        }
-
-        public void Play() { startTime = Time.now; }
-        public void Stop() { startTime = double.NaN; }
-
-        public bool isPlaying { get { return IsAlive(); } }
+        internal override void Activated() { startTime = Time.now; }
 
         public bool IsAlive(bool withChildren = true) {
             return gameObject.activeInHierarchy && Time.now < startTime + duration;
@@ -66,15 +48,12 @@ namespace UnityEngine {
     }
 
     public class AudioClip : Object {
-        int sampleCount, channelCount, sampleRate;
+        int sampleCount, sampleRate;
 
-        public int samples { get { return sampleCount; } }
-        public int channels { get { return channelCount; } }
-        public int frequency { get { return sampleRate; } }
         public float length { get { return sampleRate == 0 ? 0f : (float)sampleCount / sampleRate; } }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) {
-            return new AudioClip { name = name, sampleCount = lengthSamples, channelCount = channels, sampleRate = frequency };
+            return new AudioClip { name = name, sampleCount = lengthSamples, sampleRate = frequency };
         }
     }
 

@@ -10,18 +10,15 @@ namespace UnityEngine {
     }
 
     public static class Input {
-        static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static readonly bool[] down = new bool[3], up = new bool[3];
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool GetMouseButton(int button) { return held[button]; }
         public static bool GetMouseButtonDown(int button) { return down[button]; }
         public static bool GetMouseButtonUp(int button) { return up[button]; }
 
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
         public static float GetAxisRaw(string axisName) {
             if (axisName == "Vertical")
@@ -33,37 +30,25 @@ namespace UnityEngine {
 
         static float Axis(KeyCode a, KeyCode b) { return keys.Contains(a) || keys.Contains(b) ? 1f : 0f; }
 
-        internal static void Press(int button) { held[button] = down[button] = true; }
-        internal static void Release(int button) { held[button] = false; up[button] = true; }
+        internal static void Press(int button) { down[button] = true; }
+        internal static void Release(int button) { up[button] = true; }
 
-        internal static void PressKey(KeyCode key) {
-            if (keys.Add(key))
-                keysDown.Add(key);
-        }
-
-        internal static void ReleaseKey(KeyCode key) {
-            if (keys.Remove(key))
-                keysUp.Add(key);
-        }
+        internal static void PressKey(KeyCode key) { keys.Add(key); }
+        internal static void ReleaseKey(KeyCode key) { keys.Remove(key); }
 
         internal static void EndFrame() {
             for (int i = 0; i < 3; i++)
                 down[i] = up[i] = false;
-            keysDown.Clear();
-            keysUp.Clear();
         }
 
         internal static void Reset() {
             EndFrame();
-            for (int i = 0; i < 3; i++)
-                held[i] = false;
             keys.Clear();
             mousePosition = Vector3.zero;
         }
     }
 
     public class Camera : Behaviour {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         // The enabled camera tagged MainCamera.

@@ -10,8 +10,6 @@ namespace UnityEngine {
         None = 0,
         HideInHierarchy = 1,
         HideInInspector = 2,
-        DontSave = 52,
-        HideAndDontSave = 61,
     }
 
     public class Object {
@@ -54,9 +52,6 @@ namespace UnityEngine {
         internal bool active = true;
 
         public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object") {}
 
         public GameObject(string name) {
             this.name = name;
@@ -80,8 +75,6 @@ namespace UnityEngine {
             World.HierarchyActiveChanged(this, was);
         }
 
-        public bool CompareTag(string other) { return tag == other; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type) {
@@ -103,11 +96,6 @@ namespace UnityEngine {
                 if (c is T t && !c.destroyed)
                     found.Add(t);
             return found.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         // Itself first, then its children depth first; active ones only unless asked.
@@ -136,9 +124,7 @@ namespace UnityEngine {
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public bool CompareTag(string other) { return owner.tag == other; }
 
         // Called when its GameObject becomes active in the hierarchy.
         internal virtual void Activated() {}
@@ -165,21 +151,15 @@ namespace UnityEngine {
     public class MonoBehaviour : Behaviour {
         public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
         public Coroutine StartCoroutine(string methodName, object value) {
             return World.StartCoroutine(this, (IEnumerator)World.CallByName(this, methodName, value));
         }
 
         public void StopCoroutine(Coroutine routine) { World.StopCoroutine(routine); }
 
-        public void StopAllCoroutines() { World.StopCoroutines(this); }
-
         public void Invoke(string methodName, float time) { World.Invoke(this, methodName, time); }
 
-        public void CancelInvoke() { World.CancelInvoke(this, null); }
-
-        public void CancelInvoke(string methodName) { World.CancelInvoke(this, methodName); }
+        public void CancelInvoke() { World.CancelInvoke(this); }
     }
 
     public class YieldInstruction {}
@@ -205,8 +185,6 @@ namespace UnityEngine {
 
     public static class Debug {
         public static void Log(object message) { World.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
         public static void LogException(Exception exception) { World.Log("Exception: " + exception); }
     }
 
@@ -215,14 +193,9 @@ namespace UnityEngine {
         public static int height { get { return 1080; } }
     }
 
-    public struct Resolution {
-        public int width, height, refreshRate;
-    }
+    public struct Resolution {}
 
-    public class AsyncOperation : YieldInstruction {
-        public bool isDone;
-        public float progress;
-    }
+    public class AsyncOperation : YieldInstruction {}
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute {}

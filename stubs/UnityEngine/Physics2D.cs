@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
     public abstract class Collider2D : Behaviour {
         public Vector2 offset;
-        public bool isTrigger;
 
         public abstract Bounds bounds { get; }
 

@@ -48,8 +48,6 @@ namespace UnityEngine {
         // Setting the parent keeps the world position, rotation and scale.
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
         public void SetParent(Transform newParent, bool worldPositionStays) {
             if (ReferenceEquals(newParent, parentTransform))
                 return;

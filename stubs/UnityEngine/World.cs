@@ -44,8 +44,6 @@ namespace UnityEngine {
             Input.Press(0);
         }
 
-        public static void MoveMouse(Vector3 screenPoint) { Input.mousePosition = screenPoint; }
-
         public static void ReleaseMouse() { Input.Release(0); }
 
         // Press, a frame, release, a frame.
@@ -64,9 +62,6 @@ namespace UnityEngine {
         public static GameObject[] Roots() {
             return World.objects.FindAll(go => go.transform.parent == null).ToArray();
         }
-
-        // What the pointer would hit at a screen point (the collider nearest to the camera), or null.
-        public static Collider2D ColliderAt(Vector3 screenPoint) { return World.Pick(screenPoint); }
     }
 
     internal static class World {
@@ -331,8 +326,8 @@ namespace UnityEngine {
             invocations.Add(new Invocation { owner = owner, method = method, time = Time.now + Math.Max(delay, FrameTime / 2) });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method) {
-            invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+        internal static void CancelInvoke(MonoBehaviour owner) {
+            invocations.RemoveAll(i => i.owner == owner);
         }
 
         static void RunInvocations() {
@@ -460,7 +455,6 @@ namespace UnityEngine {
             GameObject copy = new GameObject(source.name);
             copy.active = source.active;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.hideFlags = source.hideFlags;
             map[source] = copy;
             map[source.transform] = copy.transform;
