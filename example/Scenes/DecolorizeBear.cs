@@ -16,9 +16,7 @@ namespace Example {
             game.goodFX = Scene.Clip("goodFX");
             game.badFX = Scene.Clip("badFX");
             game.clickFX = Scene.Clip("clickFX");
-            game.speechFX = new AudioClip[syllables.Length];
-            for (int i = 0; i < syllables.Length; i++)
-                game.speechFX[i] = Scene.Clip(syllables[i]);
+            game.speechFX = Scene.Clips(syllables).elements;
             game.goodEffectPrefab = Scene.Effect<ParticleSystemCleaner>("GoodEffect", prefabs);
             game.badEffectPrefab = Scene.Effect<ParticleSystemCleaner>("BadEffect", prefabs);
             game.relistenButton = Scene.Box("Relisten", null, 8, -4);

@@ -16,9 +16,7 @@ namespace Example {
             game.lifeHUD = Scene.Lives();
             game.goodFX = Scene.Clip("goodFX");
             game.badFX = Scene.Clip("badFX");
-            game.speechFX = new AudioClip[words.Length];
-            for (int i = 0; i < words.Length; i++)
-                game.speechFX[i] = Scene.Clip(words[i]);
+            game.speechFX = Scene.Clips(words).elements;
             game.goodEffectPrefab = Scene.Effect<ParticleSystemCleaner>("GoodEffect", prefabs);
             game.badEffectPrefab = Scene.Effect<ParticleSystemCleaner>("BadEffect", prefabs);
             game.relistenButton = Scene.Box("Relisten", null, 8, -4);

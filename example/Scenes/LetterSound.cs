@@ -16,7 +16,7 @@ namespace Example {
             game.lifeHUD = Scene.Lives();
             game.goodFXSound = Scene.Clip("goodFX");
             game.badFXSound = Scene.Clip("badFX");
-            game.speechFX = "abcdefghijklmnopqrstuvwxyz".Select(c => Scene.Clip(c.ToString())).ToArray();
+            game.speechFX = Scene.Clips("abcdefghijklmnopqrstuvwxyz".Select(c => c.ToString()).ToArray()).elements;
             game.GoodFx = Scene.Effect<ParticleSystemCleaner>("GoodEffect", prefabs);
             game.BadFx = Scene.Effect<ParticleSystemCleaner>("BadEffect", prefabs);
             game.relistenButton = Scene.Box("Relisten", null, 0, -3);
