@@ -13,8 +13,10 @@ namespace UnityEngine {
     }
 
     public class Object {
+        static int made;
         string objectName = "";
         internal bool destroyed;
+        internal readonly int serial = ++made;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
         public HideFlags hideFlags;

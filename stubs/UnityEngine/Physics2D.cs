@@ -128,7 +128,7 @@ namespace UnityEngine {
                 foreach (Collider2D b in colliders) {
                     if (a.gameObject == b.gameObject || !Overlap(a, b))
                         continue;
-                    var key = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+                    var key = a.serial < b.serial ? (a, b) : (b, a);
                     if (now.Add(key) && !overlaps.Contains(key))
                         entered.Add(key);
                 }
