@@ -441,13 +441,7 @@ namespace UnityEngine {
             copy.transform.localPosition = position ?? source.transform.position;
             copy.transform.localRotation = rotation ?? source.transform.rotation;
             copy.transform.localScale = source.transform.lossyScale;
-            if (copy.activeSelf) {
-                List<GameObject> affected = new List<GameObject>();
-                Affected(copy, affected);
-                foreach (GameObject a in affected)
-                    foreach (Component c in a.components.ToArray())
-                        Activate(c);
-            }
+            HierarchyActiveChanged(copy, false);
             return map[original];
         }
 
