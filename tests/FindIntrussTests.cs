@@ -6,7 +6,7 @@ namespace Tests {
     public class FindIntrussTests {
         // Waits for the round's signs to come down and their words to be spoken; returns the intruder's sign.
         static int Round(Session s, int round) {
-            s.Until(() => s.Log.Count(line => line.StartsWith("Intrus position:")) == round);
+            s.Until(() => s.Count("Intrus position:") == round);
             s.Execute("wait 5");
             return int.Parse(s.Last("Intrus position:"));
         }

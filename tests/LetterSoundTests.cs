@@ -13,7 +13,7 @@ namespace Tests {
         public void Won_by_clicking_the_spoken_letter_seven_times_after_a_wrong_one_costs_a_life() {
             Session s = Play.Start("LetterSound");
             for (int round = 1; round <= 7; round++) {
-                s.Until(() => s.Log.Count(line => line.StartsWith("Good index:")) == round);
+                s.Until(() => s.Count("Good index:") == round);
                 s.Execute("wait 2");
                 if (round == 1) {
                     s.Execute("click " + s.Get<LetterSoundScript>("LetterSound").Words.CurrentChild.name.First(c => c.ToString() != Spoken(s)));

@@ -30,6 +30,11 @@ namespace Tests {
             return session.Log.Last(line => line.StartsWith(prefix)).Substring(prefix.Length).Trim();
         }
 
+        // How many log lines start with the prefix.
+        public static int Count(this Session session, string prefix) {
+            return session.Log.Count(line => line.StartsWith(prefix));
+        }
+
         public static T Get<T>(this Session session, string name) {
             return session.Find(name).GetComponent<T>();
         }

@@ -9,7 +9,7 @@ namespace Tests {
             Session s = Play.Start("WoodpeckerGame");
             WoodpeckerGame game = s.Get<WoodpeckerGame>("WoodpeckerGame");
             for (int word = 1; word <= 6; word++) {
-                s.Until(() => game.canClick && s.Log.Count(line => line.StartsWith("Good Position:")) == word);
+                s.Until(() => game.canClick && s.Count("Good Position:") == word);
                 s.Execute("wait 1.5"); // the letter buttons grow back in
                 string[] good = s.Last("Good Position:").Split(" and ");
                 if (word == 1) {

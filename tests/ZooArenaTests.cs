@@ -10,7 +10,7 @@ namespace Tests {
             Session s = Play.Start("ZooArena", 5);
             ZooArenaNewGameScript game = s.Get<ZooArenaNewGameScript>("ZooArena");
             for (int round = 1; !s.Log.Any(line => line.StartsWith("Game over:")); round++) {
-                s.Until(() => s.Log.Count(line => line.StartsWith("Good index :")) == round);
+                s.Until(() => s.Count("Good index :") == round);
                 s.Execute("wait 1");
                 for (int i = 0; i < 5 && wrong && s.Lives() > 0; i++)
                     if (game.cardsColliders[i].CurrentChild.GetComponent<ZooInformation>().zooInformation[game.indexRnd]
