@@ -29,7 +29,7 @@ namespace Tests {
             s.Until(() => s.Log.Contains("end level bad!"));
             Assert.Equal(2, s.Lives());
             s.Ends(0, 90);
-            Assert.Equal(3, s.Log.Count(line => line == "end level bad!"));
+            Assert.Equal(3, s.Count("end level bad!"));
         }
     }
 }

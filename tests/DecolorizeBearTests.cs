@@ -29,7 +29,7 @@ namespace Tests {
             for (int spot = 1; spot <= 7; spot++) {
                 s.Until(() => (bottle = Bottle(s, true)) != null);
                 s.Execute("click " + bottle);
-                Assert.Equal(spot, s.Log.Count(line => line == "GOOD CLICK"));
+                Assert.Equal(spot, s.Count("GOOD CLICK"));
             }
             s.Ends(1);
             Assert.Equal("CleanHead", s.Get<DecolorizeBear>("DecolorizeBear").bearHead.CurrentChild.name);

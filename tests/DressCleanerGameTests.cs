@@ -24,7 +24,7 @@ namespace Tests {
                 groups = s.Last("asking for:").Split('-');
                 foreach (string group in groups)
                     s.Execute("click " + Button(s, groups, group));
-                Assert.Equal(word + 1, s.Log.Count(line => line == "word found!"));
+                Assert.Equal(word + 1, s.Count("word found!"));
             }
             s.Ends(1);
         }

@@ -18,7 +18,7 @@ namespace Tests {
             }
             s.Ends(1);
             Assert.Equal(3, s.Lives());
-            Assert.Equal(2, s.Log.FindAll(line => line == "Enter in checkpoint").Count);
+            Assert.Equal(2, s.Count("Enter in checkpoint"));
         }
 
         [Fact]

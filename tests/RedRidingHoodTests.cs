@@ -1,4 +1,3 @@
-using System.Linq;
 using Example;
 using Xunit;
 
@@ -15,7 +14,7 @@ namespace Tests {
             for (int round = 0; round < 5; round++)
                 s.Until(() => {
                     s.Execute("click Leaves" + round + "/Lily" + good());
-                    return s.Log.Count(line => line == "Good Click") > round;
+                    return s.Count("Good Click") > round;
                 });
             Assert.Equal("jump", game.RedRidingAnim.playing);
             s.Ends(1);

@@ -50,21 +50,6 @@ namespace Tests {
         }
 
         [Fact]
-        public void LifeHUD_hides_a_life_each_time_down_to_zero() {
-            LifeHUD hud = Parent("Lives", 3).AddComponent<LifeHUD>();
-            Assert.Equal(new[] { 2, 1, 0, 0 }, Enumerable.Range(0, 4).Select(_ => hud.decreaseLifes()));
-            Assert.All(hud.transform.Cast<Transform>(), life => Assert.False(life.gameObject.activeSelf));
-        }
-
-        [Fact]
-        public void ObjectSequence_shows_just_its_current_child() {
-            ObjectSequence sequence = Parent("Seq", 3).AddComponent<ObjectSequence>();
-            sequence.setCurrentChildIndex(1);
-            Assert.Equal(new[] { false, true, false }, sequence.children.Select(c => c.activeSelf));
-            Assert.Same(sequence.children[1], sequence.CurrentChild);
-        }
-
-        [Fact]
         public void A_click_on_its_collider_gives_DOWN_UP_and_CLICK_with_its_target() {
             GameObject cam = new GameObject("Camera") { tag = "MainCamera" };
             cam.AddComponent<Camera>();

@@ -15,7 +15,7 @@ namespace Tests {
                 PipeGameLevel level = s.Get<PipeGameLevel>("Level(Clone)");
                 Assert.True(Lay(s, level, level.firstPipeIndex, 3, (0, 1), new HashSet<PipeElement>()));
                 Assert.True(level.pathIsComplete);
-                s.Until(() => s.Log.Count(line => line == "Level good") == round);
+                s.Until(() => s.Count("Level good") == round);
             }
             s.Ends(1);
         }

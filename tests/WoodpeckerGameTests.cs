@@ -21,7 +21,7 @@ namespace Tests {
                 s.Execute("click Button" + good[1]);
             }
             s.Ends(1);
-            Assert.Equal(13, s.Log.Count(line => line == "Good Click" || line == "Bad Click"));
+            Assert.Equal(13, s.Count("Good Click") + s.Count("Bad Click"));
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Tests {
         public void Won_by_clicking_a_card_whose_stat_beats_the_top_card_each_round() {
             Session s = PlayRounds(false);
             s.Ends(1);
-            Assert.Equal(4, s.Log.Count(line => line == "Good Click"));
+            Assert.Equal(4, s.Count("Good Click"));
         }
 
         [Fact]

@@ -15,18 +15,11 @@ namespace DG.Tweening {
             });
         }
 
-        // Stops the tweens of target; complete = true first jumps them to the end and calls their OnComplete.
-        public static void Kill(object target, bool complete = false) {
-            if (target == null)
-                return;
-            foreach (Tweener tween in tweens.ToArray()) {
-                if (!tween.alive || !ReferenceEquals(tween.target, target))
-                    continue;
-                if (complete)
-                    tween.complete();
-                else
+        // Stops the tweens of target without their OnComplete.
+        public static void Kill(object target) {
+            foreach (Tweener tween in tweens)
+                if (ReferenceEquals(tween.target, target))
                     tween.alive = false;
-            }
         }
 
         internal static Tweener add(object target, float duration, Func<Action<float>> setup) {

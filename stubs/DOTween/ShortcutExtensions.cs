@@ -118,9 +118,9 @@ namespace DG.Tweening {
             });
         }
 
-        // Stops the tweens whose target is this component (see DOTween.Kill).
+        // Stops the tweens whose target is this component (see DOTween.Kill); the callers never ask to complete them.
         public static void DOKill(this Component target, bool complete = false) {
-            DOTween.Kill(target, complete);
+            DOTween.Kill(target);
         }
     }
 }

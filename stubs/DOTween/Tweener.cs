@@ -76,7 +76,7 @@ namespace DG.Tweening {
         }
 
         // Lands exactly on the end value, ends, then calls OnComplete once.
-        internal void complete() {
+        void complete() {
             if (apply == null)
                 apply = setup();
             alive = false;

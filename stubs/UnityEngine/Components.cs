@@ -21,7 +21,7 @@ namespace UnityEngine {
     }
 
     public class LineRenderer : Renderer {
-        public Vector3[] positions = new Vector3[2];
+        Vector3[] positions = new Vector3[2];
         public float startWidth = 1f, endWidth = 1f;
         public Color startColor = Color.white, endColor = Color.white;
 
@@ -61,14 +61,13 @@ namespace UnityEngine {
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         double startTime = double.NaN;
 
         public void Play() { startTime = Time.now; }
         public void Stop() { startTime = double.NaN; }
 
         public bool isPlaying {
-            get { return clip != null && gameObject.activeInHierarchy && (loop ? !double.IsNaN(startTime) : Time.now < startTime + clip.length); }
+            get { return clip != null && gameObject.activeInHierarchy && Time.now < startTime + clip.length; }
         }
     }
 }

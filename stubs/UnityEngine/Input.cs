@@ -1,12 +1,10 @@
 // Stand-in for Unity's input and camera (UnityEngine): the mouse and keys the host presses, GetAxisRaw from the
-// arrow keys and W/S/A/D, and an orthographic camera on a fixed 1920x1080 screen.
+// arrow keys and W/S, and an orthographic camera on a fixed 1920x1080 screen.
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public enum KeyCode {
-        None, Space, Return, Escape,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow,
+        D, S, W, UpArrow, DownArrow,
     }
 
     public static class Input {
@@ -23,8 +21,6 @@ namespace UnityEngine {
         public static float GetAxisRaw(string axisName) {
             if (axisName == "Vertical")
                 return Axis(KeyCode.UpArrow, KeyCode.W) - Axis(KeyCode.DownArrow, KeyCode.S);
-            if (axisName == "Horizontal")
-                return Axis(KeyCode.RightArrow, KeyCode.D) - Axis(KeyCode.LeftArrow, KeyCode.A);
             throw new System.ArgumentException("Input Axis " + axisName + " is not setup.");
         }
 

@@ -7,9 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
     [Flags]
     public enum HideFlags {
-        None = 0,
         HideInHierarchy = 1,
-        HideInInspector = 2,
     }
 
     public class Object {
@@ -37,8 +35,6 @@ namespace UnityEngine {
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return World.Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return World.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)World.Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
             return (T)World.Clone(original, position, rotation);
@@ -77,12 +73,10 @@ namespace UnityEngine {
             World.HierarchyActiveChanged(this, was);
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type) {
-            Component c = World.CreateComponent(type, this);
+        public T AddComponent<T>() where T : Component {
+            Component c = World.CreateComponent(typeof(T), this);
             World.Activate(c);
-            return c;
+            return (T)c;
         }
 
         public T GetComponent<T>() {
@@ -92,7 +86,7 @@ namespace UnityEngine {
             return default(T);
         }
 
-        public T[] GetComponents<T>() {
+        T[] GetComponents<T>() {
             List<T> found = new List<T>();
             foreach (Component c in components)
                 if (c is T t && !c.destroyed)
@@ -125,7 +119,6 @@ namespace UnityEngine {
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
         // Called when its GameObject becomes active in the hierarchy.
@@ -136,18 +129,7 @@ namespace UnityEngine {
         [SerializeField] bool enabledFlag = true;
         internal bool awoken, started;
 
-        public bool enabled {
-            get { return enabledFlag; }
-            set {
-                if (value == enabledFlag)
-                    return;
-                enabledFlag = value;
-                if (awoken && owner.activeInHierarchy)
-                    World.Send(this, value ? "OnEnable" : "OnDisable");
-            }
-        }
-
-        public bool isActiveAndEnabled { get { return enabledFlag && owner.activeInHierarchy; } }
+        public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
     }
 
     public class MonoBehaviour : Behaviour {
@@ -166,9 +148,7 @@ namespace UnityEngine {
 
     public class YieldInstruction {}
 
-    public sealed class Coroutine : YieldInstruction {
-        internal bool done;
-    }
+    public sealed class Coroutine : YieldInstruction {}
 
     public sealed class WaitForSeconds : YieldInstruction {
         internal readonly float seconds;
@@ -179,7 +159,6 @@ namespace UnityEngine {
     public static class Time {
         internal static double now;
 
-        public static float time { get { return (float)now; } }
         public static float deltaTime { get { return World.FrameTime; } }
         public static float fixedDeltaTime { get { return World.FrameTime; } }
         public static int frameCount { get { return World.frame; } }

@@ -5,34 +5,31 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
     public abstract class Collider2D : Behaviour {
-        public Vector2 offset;
-
         public abstract Bounds bounds { get; }
 
         public abstract bool OverlapPoint(Vector2 point);
 
-        internal Vector3 Center { get { return transform.TransformPoint(offset); } }
+        // A rectangle of the given size centred on the object, in world space.
+        internal Bounds BoxBounds(Vector2 size) {
+            Vector2 h = size * 0.5f;
+            return Physics.Enclose(new Vector2[] { new Vector2(-h.x, -h.y), new Vector2(h.x, -h.y), new Vector2(h.x, h.y), new Vector2(-h.x, h.y) }, transform);
+        }
+
+        internal bool BoxOverlapPoint(Vector2 size, Vector2 point) {
+            Vector3 scale = transform.lossyScale;
+            if (scale.x == 0f || scale.y == 0f)
+                return false;
+            Vector3 p = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z));
+            return Math.Abs(p.x) <= size.x / 2 && Math.Abs(p.y) <= size.y / 2;
+        }
     }
 
     public class BoxCollider2D : Collider2D {
         public Vector2 size = Vector2.one;
 
-        public override Bounds bounds {
-            get {
-                Vector2 h = size * 0.5f;
-                return Physics.Enclose(new Vector2[] {
-                    offset + new Vector2(-h.x, -h.y), offset + new Vector2(h.x, -h.y),
-                    offset + new Vector2(h.x, h.y), offset + new Vector2(-h.x, h.y) }, transform);
-            }
-        }
+        public override Bounds bounds { get { return BoxBounds(size); } }
 
-        public override bool OverlapPoint(Vector2 point) {
-            Vector3 scale = transform.lossyScale;
-            if (scale.x == 0f || scale.y == 0f)
-                return false;
-            Vector3 p = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z));
-            return Math.Abs(p.x - offset.x) <= size.x / 2 && Math.Abs(p.y - offset.y) <= size.y / 2;
-        }
+        public override bool OverlapPoint(Vector2 point) { return BoxOverlapPoint(size, point); }
     }
 
     public class CircleCollider2D : Collider2D {
@@ -48,41 +45,27 @@ namespace UnityEngine {
         public override Bounds bounds {
             get {
                 float r = WorldRadius;
-                Vector3 c = Center;
+                Vector3 c = transform.position;
                 return new Bounds(new Vector3(c.x, c.y, 0), new Vector3(2 * r, 2 * r, 0));
             }
         }
 
         public override bool OverlapPoint(Vector2 point) {
-            Vector3 c = Center;
+            Vector3 c = transform.position;
             return WorldRadius > 0f && Vector2.Distance(new Vector2(c.x, c.y), point) <= WorldRadius;
         }
     }
 
+    // Its default shape only: a unit square.
     public class PolygonCollider2D : Collider2D {
-        public Vector2[] points = {
-            new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+        public override Bounds bounds { get { return BoxBounds(Vector2.one); } }
 
-        public override Bounds bounds { get { return Physics.Enclose(points, transform); } }
-
-        public override bool OverlapPoint(Vector2 point) {
-            Vector3 scale = transform.lossyScale;
-            if (scale.x == 0f || scale.y == 0f)
-                return false;
-            Vector3 p = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z)) - (Vector3)offset;
-            bool inside = false;
-            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
-                if ((points[i].y > p.y) != (points[j].y > p.y)
-                    && p.x < (points[j].x - points[i].x) * (p.y - points[i].y) / (points[j].y - points[i].y) + points[i].x)
-                    inside = !inside;
-            return inside;
-        }
+        public override bool OverlapPoint(Vector2 point) { return BoxOverlapPoint(Vector2.one, point); }
     }
 
     public class Rigidbody2D : Component {
         public Vector2 velocity;
         public float mass = 1f;
-        public float gravityScale = 1f;
         public bool isKinematic;
 
         // Force mode: velocity += force / mass over one physics step.
@@ -108,7 +91,7 @@ namespace UnityEngine {
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components.ToArray()) {
                         if (c is Rigidbody2D body && !body.isKinematic) {
-                            body.velocity += new Vector2(0, Gravity * body.gravityScale * Time.fixedDeltaTime);
+                            body.velocity += new Vector2(0, Gravity * Time.fixedDeltaTime);
                             go.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
                         }
                         if (c is Collider2D col && col.enabled)
@@ -153,11 +136,11 @@ namespace UnityEngine {
         static bool Overlap(Collider2D a, Collider2D b) {
             CircleCollider2D ca = a as CircleCollider2D, cb = b as CircleCollider2D;
             if (ca != null && cb != null)
-                return Vector2.Distance(ca.Center, cb.Center) < ca.WorldRadius + cb.WorldRadius;
+                return Vector2.Distance(ca.transform.position, cb.transform.position) < ca.WorldRadius + cb.WorldRadius;
             if (ca != null || cb != null) {
                 CircleCollider2D circle = ca ?? cb;
                 Bounds box = (ca != null ? b : a).bounds;
-                Vector3 c = circle.Center, min = box.min, max = box.max;
+                Vector3 c = circle.transform.position, min = box.min, max = box.max;
                 Vector2 nearest = new Vector2(Mathf.Clamp(c.x, min.x, max.x), Mathf.Clamp(c.y, min.y, max.y));
                 return Vector2.Distance(nearest, c) < circle.WorldRadius;
             }

@@ -76,7 +76,7 @@ namespace UnityEngine {
         static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly HashSet<(Collider2D, Collider2D)> overlaps = new HashSet<(Collider2D, Collider2D)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static Collider2D hovered, pressed;
+        static Collider2D pressed;
 
         class Routine {
             internal MonoBehaviour owner;
@@ -84,7 +84,6 @@ namespace UnityEngine {
             internal Coroutine handle;
             internal double wakeTime;
             internal int wakeFrame;
-            internal Coroutine waitFor;
         }
 
         class Invocation {
@@ -111,7 +110,7 @@ namespace UnityEngine {
             routines.Clear();
             invocations.Clear();
             overlaps.Clear();
-            hovered = pressed = null;
+            pressed = null;
             logged = null;
             loading = null;
             frame = 0;
@@ -157,8 +156,7 @@ namespace UnityEngine {
                     if (!b.started && b.awoken && b.enabled && !b.destroyed && b.owner.activeInHierarchy) {
                         b.started = true;
                         any = true;
-                        if (Send(b, "Start") is IEnumerator routine)
-                            StartCoroutine(b, routine);
+                        Send(b, "Start");
                     }
             }
         }
@@ -227,13 +225,9 @@ namespace UnityEngine {
                     loading.Add(c);
                 return;
             }
-            if (c is Behaviour b) {
-                if (!b.awoken) {
-                    b.awoken = true;
-                    Send(b, "Awake");
-                }
-                if (b.enabled && !b.destroyed)
-                    Send(b, "OnEnable");
+            if (c is Behaviour b && !b.awoken) {
+                b.awoken = true;
+                Send(b, "Awake");
             }
             c.Activated();
         }
@@ -247,14 +241,10 @@ namespace UnityEngine {
             Affected(go, affected);
             foreach (GameObject g in affected)
                 foreach (Component c in g.components.ToArray()) {
-                    if (now) {
+                    if (now)
                         Activate(c);
-                    } else {
-                        if (c is Behaviour b && b.awoken && b.enabled)
-                            Send(b, "OnDisable");
-                        if (c is MonoBehaviour mb)
-                            StopCoroutines(mb);
-                    }
+                    else if (c is MonoBehaviour mb)
+                        StopCoroutines(mb);
                 }
         }
 
@@ -283,36 +273,22 @@ namespace UnityEngine {
                 more = false;
             }
             if (!more) {
-                r.handle.done = true;
                 routines.Remove(r);
                 return;
             }
-            object current = r.body.Current;
-            r.waitFor = null;
-            r.wakeTime = 0;
             r.wakeFrame = frame + 1;
-            if (current is WaitForSeconds w)
-                r.wakeTime = Time.now + w.seconds;
-            else if (current is Coroutine c)
-                r.waitFor = c;
-            else if (current is IEnumerator nested)
-                r.waitFor = StartCoroutine(r.owner, nested);
+            r.wakeTime = r.body.Current is WaitForSeconds w ? Time.now + w.seconds : 0;
         }
 
         static void RunRoutines() {
             foreach (Routine r in routines.ToArray()) {
-                if (r.handle.done || !routines.Contains(r))
-                    continue;
-                if (frame < r.wakeFrame || Time.now < r.wakeTime - 1e-6 || (r.waitFor != null && !r.waitFor.done))
+                if (!routines.Contains(r) || frame < r.wakeFrame || Time.now < r.wakeTime - 1e-6)
                     continue;
                 Advance(r);
             }
         }
 
         internal static void StopCoroutine(Coroutine handle) {
-            if (handle == null)
-                return;
-            handle.done = true;
             routines.RemoveAll(r => r.handle == handle);
         }
 
@@ -362,13 +338,6 @@ namespace UnityEngine {
 
         static void Mouse() {
             Collider2D hit = Pick(Input.mousePosition);
-            if (hit != hovered) {
-                if (hovered != null)
-                    SendToObject(hovered.gameObject, "OnMouseExit");
-                if (hit != null)
-                    SendToObject(hit.gameObject, "OnMouseEnter");
-                hovered = hit;
-            }
             if (Input.GetMouseButtonDown(0) && hit != null) {
                 pressed = hit;
                 SendToObject(hit.gameObject, "OnMouseDown");
@@ -420,8 +389,6 @@ namespace UnityEngine {
             if (c is MonoBehaviour mb) {
                 StopCoroutines(mb);
                 invocations.RemoveAll(i => i.owner == mb);
-                if (mb.awoken)
-                    Send(mb, "OnDestroy");
             }
             c.destroyed = true;
         }

@@ -3,16 +3,10 @@ using EduUtils.Visual;
 
 namespace EduUtils.Events {
     // Sends the mouse messages of its object to MouseEvent, with the T on the object (or the object itself) as target.
-    public class GenericMouseEvent<T> : MonoBehaviour, IMouseEventSystem {
+    public class GenericMouseEvent<T> : MonoBehaviour {
         public delegate void MouseDelegate(T target, MouseEventType type);
 
         public event MouseDelegate MouseEvent;
-
-        public bool entered { get; set; }
-
-        public bool canProces {
-            get { return isActiveAndEnabled; }
-        }
 
         T target {
             get { return typeof(T) == typeof(GameObject) ? (T)(object)gameObject : GetComponent<T>(); }
