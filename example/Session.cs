@@ -46,13 +46,14 @@ namespace Example {
                         output.WriteLine("no object " + rest);
                     else if (target.GetComponent<Collider2D>() == null)
                         output.WriteLine(rest + " has no collider");
-                    else
-                        Click(target);
+                    else if (!Click(target))
+                        output.WriteLine(rest + " is off the screen");
                     break;
                 case "clickat":
-                    if (args.Length == 2 && Number(args[0], out a) && Number(args[1], out b))
-                        ClickAt(a, b);
-                    else
+                    if (args.Length == 2 && Number(args[0], out a) && Number(args[1], out b)) {
+                        if (!ClickAt(a, b))
+                            output.WriteLine(args[0] + " " + args[1] + " is off the screen");
+                    } else
                         output.WriteLine("usage: clickat <x> <y>");
                     break;
                 case "hold":
@@ -117,12 +118,18 @@ namespace Example {
                     yield return below;
         }
 
-        // A real click at the screen point over the object's collider.
-        public void Click(GameObject target) {
-            Host.Click(Camera.main.WorldToScreenPoint(target.GetComponent<Collider2D>().bounds.center));
-        }
+        // A real click at the screen point over the object's collider; false, with no click, when that is off the screen.
+        public bool Click(GameObject target) { return ClickOnScreen(target.GetComponent<Collider2D>().bounds.center); }
 
-        public void ClickAt(float x, float y) { Host.Click(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0))); }
+        public bool ClickAt(float x, float y) { return ClickOnScreen(new Vector3(x, y, 0)); }
+
+        static bool ClickOnScreen(Vector3 world) {
+            Vector3 point = Camera.main.WorldToScreenPoint(world);
+            if (!Host.OnScreen(point))
+                return false;
+            Host.Click(point);
+            return true;
+        }
 
         public void Hold(KeyCode key, float seconds) {
             Host.PressKey(key);

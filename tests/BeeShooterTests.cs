@@ -16,7 +16,10 @@ namespace Tests {
                 BeeShooterHex hex = game.currentHolder.GetComponentsInChildren<BeeShooterHex>()
                     .Where(h => colour == 4 || h.beeColor == colour).OrderBy(h => h.transform.position.y).FirstOrDefault();
                 // No hex of its colour: shoot it away to the left.
-                Vector3 at = hex != null ? hex.transform.position : new Vector3(-8, 0, 0);
+                Vector3 at = hex != null ? hex.transform.position : new Vector3(-8, 0, 0), cannon = game.inCannonBalltransform.position;
+                // A hex still above the screen: click on the way to it, at the screen's top.
+                if (at.y > 4.5f)
+                    at = cannon + (at - cannon) * ((4.5f - cannon.y) / (at.y - cannon.y));
                 s.ClickAt(at.x, at.y);
             }
             s.Ends(1);

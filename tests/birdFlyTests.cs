@@ -13,8 +13,9 @@ namespace Tests {
             s.Execute("clickat 0 0");
             while (!game.done) {
                 s.Until(() => game.done || ShouldJump(game.bird));
+                // A click on the screen, which follows the bird.
                 if (!game.done)
-                    s.Execute("clickat 0 0");
+                    s.ClickAt(Camera.main.transform.position.x, Camera.main.transform.position.y);
             }
             s.Ends(1);
         }

@@ -1,5 +1,5 @@
 // DecolorizeBear's scene: four bottles (a syllable and a colour sequence each, a BottleController) that move
-// between their up and down positions, eight dirt spots on the bear (one syllable a spot, as the script counts them),
+// between their up and down positions just outside the view (they cross the screen and rest off it), eight dirt spots on the bear (one syllable a spot, as the script counts them),
 // the bear's head, the relisten button, the lives and the good and bad effects.
 using EduUtils.Visual;
 using UnityEngine;
@@ -35,9 +35,9 @@ namespace Example {
             Transform rails = Scene.Make("Rails").transform;
             for (int i = 0; i < bottles; i++) {
                 float x = -7.5f + 2 * i;
-                game.upPositions[i] = Scene.Make("Up" + i, rails, x, 3).transform;
-                game.downPositions[i] = Scene.Make("Down" + i, rails, x, -3).transform;
-                BottleController bottle = Scene.Box("Bottle" + i, null, x, -3, 1.2f, 2).AddComponent<BottleController>();
+                game.upPositions[i] = Scene.Make("Up" + i, rails, x, 6).transform;
+                game.downPositions[i] = Scene.Make("Down" + i, rails, x, -6).transform;
+                BottleController bottle = Scene.Box("Bottle" + i, null, x, -6, 1.2f, 2).AddComponent<BottleController>();
                 bottle.mainScript = game;
                 bottle.thisIndex = i;
                 // Child 0 is the syllable: the script logs bottles[0].GetChild(0).GetChild(good).

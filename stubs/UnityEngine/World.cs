@@ -39,6 +39,11 @@ namespace UnityEngine {
                 World.Step();
         }
 
+        // Whether a screen point (pixels) is on the screen: only there can the mouse press.
+        public static bool OnScreen(Vector3 screenPoint) {
+            return screenPoint.x >= 0 && screenPoint.x <= Screen.width && screenPoint.y >= 0 && screenPoint.y <= Screen.height;
+        }
+
         public static void PressMouse(Vector3 screenPoint) {
             Input.mousePosition = screenPoint;
             Input.Press(0);
@@ -321,9 +326,10 @@ namespace UnityEngine {
 
         // ---- the mouse ----
 
+        // The collider under a screen point, none off the screen.
         internal static Collider2D Pick(Vector3 screenPoint) {
             Camera cam = Camera.main;
-            if (cam == null)
+            if (cam == null || !Host.OnScreen(screenPoint))
                 return null;
             Vector3 p = cam.ScreenToWorldPoint(screenPoint);
             Collider2D best = null;
