@@ -342,7 +342,10 @@ namespace UnityEngine {
             return best;
         }
 
+        // Only a press or a release looks for the collider under the pointer.
         static void Mouse() {
+            if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0))
+                return;
             Collider2D hit = Pick(Input.mousePosition);
             if (Input.GetMouseButtonDown(0) && hit != null) {
                 pressed = hit;
