@@ -1,6 +1,7 @@
 // DecolorizeBear's scene: four bottles (a syllable and a colour sequence each, a BottleController) that move
-// between their up and down positions just outside the view (they cross the screen and rest off it), eight dirt spots on the bear (one syllable a spot, as the script counts them),
-// the bear's head, the relisten button, the lives and the good and bad effects.
+// between their up and down positions just outside the view (they cross the screen and rest off it), eight dirt
+// spots on the bear (one syllable a spot, as the script counts them), the bear's head, the relisten button, the lives
+// and the good and bad effects.
 using EduUtils.Visual;
 using UnityEngine;
 

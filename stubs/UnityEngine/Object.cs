@@ -126,10 +126,8 @@ namespace UnityEngine {
     }
 
     public class Behaviour : Component {
-        [SerializeField] bool enabledFlag = true;
+        public bool enabled = true;
         internal bool awoken, started;
-
-        public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
     }
 
     public class MonoBehaviour : Behaviour {
