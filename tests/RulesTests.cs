@@ -42,18 +42,11 @@ namespace Tests {
     public class VisualAndEventTests {
         public VisualAndEventTests() { Host.Reset(7); }
 
-        static GameObject Parent(string name, int children) {
-            GameObject parent = new GameObject(name);
-            for (int i = 0; i < children; i++)
-                new GameObject(name + i).transform.SetParent(parent.transform, false);
-            return parent;
-        }
-
         [Fact]
         public void A_click_on_its_collider_gives_DOWN_UP_and_CLICK_with_its_target() {
             GameObject cam = new GameObject("Camera") { tag = "MainCamera" };
             cam.AddComponent<Camera>();
-            ObjectSequence sequence = Parent("Button", 2).AddComponent<ObjectSequence>();
+            ObjectSequence sequence = new GameObject("Button").AddComponent<ObjectSequence>();
             sequence.gameObject.AddComponent<BoxCollider2D>();
             List<(ObjectSequence, MouseEventType)> events = new List<(ObjectSequence, MouseEventType)>();
             sequence.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += (target, type) => events.Add((target, type));

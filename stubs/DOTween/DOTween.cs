@@ -9,10 +9,7 @@ namespace DG.Tweening {
         static DOTweenRunner runner;
 
         public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration) {
-            return add(null, duration, () => {
-                float from = getter();
-                return t => setter(Tweener.lerp(from, endValue, t));
-            });
+            return add(null, getter, setter, endValue, duration);
         }
 
         // Stops the tweens of target without their OnComplete.
@@ -20,6 +17,14 @@ namespace DG.Tweening {
             foreach (Tweener tween in tweens)
                 if (ReferenceEquals(tween.target, target))
                     tween.alive = false;
+        }
+
+        // A tween of one float, read by getter when the tween begins and written by setter.
+        internal static Tweener add(object target, Func<float> getter, Action<float> setter, float endValue, float duration) {
+            return add(target, duration, () => {
+                float from = getter();
+                return t => setter(Tweener.lerp(from, endValue, t));
+            });
         }
 
         internal static Tweener add(object target, float duration, Func<Action<float>> setup) {

@@ -12,25 +12,11 @@ namespace DG.Tweening {
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration) {
-            return DOTween.add(target, duration, () => {
-                float from = target.position.x;
-                return t => {
-                    Vector3 position = target.position;
-                    position.x = Tweener.lerp(from, endValue, t);
-                    target.position = position;
-                };
-            });
+            return DOTween.add(target, () => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration) {
-            return DOTween.add(target, duration, () => {
-                float from = target.position.y;
-                return t => {
-                    Vector3 position = target.position;
-                    position.y = Tweener.lerp(from, endValue, t);
-                    target.position = position;
-                };
-            });
+            return DOTween.add(target, () => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration) {
@@ -45,14 +31,7 @@ namespace DG.Tweening {
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration) {
-            return DOTween.add(target, duration, () => {
-                float from = target.localScale.y;
-                return t => {
-                    Vector3 scale = target.localScale;
-                    scale.y = Tweener.lerp(from, endValue, t);
-                    target.localScale = scale;
-                };
-            });
+            return DOTween.add(target, () => target.localScale.y, y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z), endValue, duration);
         }
 
         // Fast: each angle turns the short way round to its end value.
@@ -100,14 +79,7 @@ namespace DG.Tweening {
         }
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration) {
-            return DOTween.add(target, duration, () => {
-                float from = target.color.a;
-                return t => {
-                    Color color = target.color;
-                    color.a = Tweener.lerp(from, endValue, t);
-                    target.color = color;
-                };
-            });
+            return DOTween.add(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
         }
 
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration) {

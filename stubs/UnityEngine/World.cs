@@ -298,8 +298,7 @@ namespace UnityEngine {
         }
 
         internal static void StopCoroutines(MonoBehaviour owner) {
-            foreach (Routine r in routines.FindAll(r => r.owner == owner))
-                StopCoroutine(r.handle);
+            routines.RemoveAll(r => r.owner == owner);
         }
 
         // Invoked methods run even while their object is inactive, as in Unity; they stop when it is destroyed.
@@ -397,7 +396,7 @@ namespace UnityEngine {
         static void DestroyComponent(Component c) {
             if (c is MonoBehaviour mb) {
                 StopCoroutines(mb);
-                invocations.RemoveAll(i => i.owner == mb);
+                CancelInvoke(mb);
             }
             c.destroyed = true;
         }

@@ -7,22 +7,21 @@ namespace EduUtils.Common {
             return string.Join(", ", array);
         }
 
-        // Shuffles in place.
         public static void randomize<T>(ref T[] array) {
-            for (int i = array.Length - 1; i > 0; i--) {
-                int j = UnityEngine.Random.Range(0, i + 1);
-                T swap = array[i];
-                array[i] = array[j];
-                array[j] = swap;
-            }
+            shuffle(array);
         }
 
         public static void randomizeList<T>(ref List<T> list) {
-            for (int i = list.Count - 1; i > 0; i--) {
+            shuffle(list);
+        }
+
+        // Shuffles in place.
+        static void shuffle<T>(IList<T> items) {
+            for (int i = items.Count - 1; i > 0; i--) {
                 int j = UnityEngine.Random.Range(0, i + 1);
-                T swap = list[i];
-                list[i] = list[j];
-                list[j] = swap;
+                T swap = items[i];
+                items[i] = items[j];
+                items[j] = swap;
             }
         }
     }
