@@ -24,6 +24,19 @@ namespace Tests {
             }
             s.Ends(1);
             Assert.Equal(3, s.Lives());
+            // The sounds, played at every shot, keep one AudioSource a clip (click, explode, bad) at most.
+            Assert.InRange(Host.Roots().Single(go => go.name == "SoundManager").GetComponentsInChildren<AudioSource>().Length, 1, 3);
+        }
+
+        [Fact]
+        public void A_ball_in_flight_when_the_hexes_reach_the_line_is_spent_and_the_next_one_is_loaded() {
+            Session s = Play.Start("BeeShooter");
+            BeeShooter game = s.Get<BeeShooter>("BeeShooter");
+            s.Until(() => game.currentHolder.getMinY() < game.line.position.y + 0.7f);
+            s.ClickAt(-8, 0);
+            s.Until(() => s.Log.Contains("end level bad!"));
+            Assert.True(game.canShoot);
+            Assert.Contains(Host.Roots(), go => go.name == "Ball(Clone)" && go.transform.position == game.inCannonBalltransform.position);
         }
 
         [Fact]

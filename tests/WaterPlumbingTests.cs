@@ -20,6 +20,18 @@ namespace Tests {
             s.Ends(1);
         }
 
+        [Fact]
+        public void A_level_whose_path_ends_in_a_straight_pipe_is_watered_to_its_end() {
+            Session s = Play.Start("WaterPlumbing");
+            Host.Step();
+            PipeGameLevel level = s.Get<PipeGameLevel>("Level(Clone)");
+            level.grid[level.lastPipeIndex][0].elementType = PipeElement.PipeElementType.STRAIT;
+            Host.Step();
+            Assert.True(Lay(s, level, level.firstPipeIndex, 3, (0, 1), new HashSet<PipeElement>()));
+            s.Until(() => s.Count("Level good") == 1);
+            Assert.DoesNotContain(s.Log, line => line.StartsWith("Exception"));
+        }
+
         // Enters cell (x, y) from the side `from` and turns it, by clicks, to each way that has an end there, following
         // its other end; true once the path reaches the tap below column lastPipeIndex.
         static bool Lay(Session s, PipeGameLevel level, int x, int y, (int, int) from, HashSet<PipeElement> used) {

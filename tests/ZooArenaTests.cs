@@ -7,7 +7,7 @@ namespace Tests {
         // Plays each round (after the bottom cards come up): first the cards whose spoken stat is below the top card's
         // when wrong is set, then the card the game logs as good.
         static Session PlayRounds(bool wrong) {
-            Session s = Play.Start("ZooArena", 5);
+            Session s = Play.Start("ZooArena");
             ZooArenaNewGameScript game = s.Get<ZooArenaNewGameScript>("ZooArena");
             for (int round = 1; !s.Log.Any(line => line.StartsWith("Game over:")); round++) {
                 s.Until(() => s.Count("Good index :") == round);
@@ -30,7 +30,7 @@ namespace Tests {
         public void Won_by_clicking_a_card_whose_stat_beats_the_top_card_each_round() {
             Session s = PlayRounds(false);
             s.Ends(1);
-            Assert.Equal(4, s.Count("Good Click"));
+            Assert.Equal(3, s.Count("Good Click"));
         }
 
         [Fact]

@@ -241,7 +241,7 @@ public class ZooArenaNewGameScript : EduUtils.Interface.MainGameScript
                             cardsColliders[i].transform.DOScale(1, 0).SetEase(Ease.Linear);
                         }
 
-                        if (Asked > toAsk)
+                        if (Asked >= toAsk)
                         {
                             StartCoroutine(OnFinishGame());
                         }

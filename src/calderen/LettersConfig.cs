@@ -89,6 +89,7 @@ public class LettersConfig : MainGameScript
                 selectedLetterIndex = -1;
                 selectedLetterSequenceIndex = -1;
                 isRollShowing = false;
+                rolls[colorIndex].SetActive(true);
                 if(lineRenderer != null)
                 {
                     Destroy(lineRenderer);

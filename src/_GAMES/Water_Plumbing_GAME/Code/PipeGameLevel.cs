@@ -119,7 +119,7 @@ public class PipeGameLevel : MonoBehaviour {
             int activePipeY = int.Parse (activePipeNameSplited[2]);
             
             //the rotation position of the pipe element
-            float pipeElementRotationZ = route[i].transform.rotation.eulerAngles.z;
+            float pipeElementRotationZ = (route[i].transform.rotation.eulerAngles.z + 1f) % 360f - 1f;
             //Check for curve pipe
             //!!!!!!Because we are going through the route list backwards we need to calculate the new path the water will flow
             if (route[i].elementType == PipeElement.PipeElementType.CURVE) {
@@ -163,7 +163,12 @@ public class PipeGameLevel : MonoBehaviour {
                     }
                 }
             } else if (route[i].elementType == PipeElement.PipeElementType.STRAIT) {
-                if (pipeElementRotationZ >= -1f && pipeElementRotationZ <= 1f) {
+                if (i == route.Count - 1) {
+                    //The last pipe gets its water from the end point below it
+                    if (pipeElementRotationZ >= 179f && pipeElementRotationZ <= 181f) {
+                        activePipeWaterFlowTransform.localScale = new Vector3 (-1f, 1f, 1f);
+                    }
+                } else if (pipeElementRotationZ >= -1f && pipeElementRotationZ <= 1f) {
                     string[] nextActivePipeNameSplited = route[i + 1].name.Split (new Char[]{'_'});
                     int nextActivePipeY = int.Parse (nextActivePipeNameSplited[2]);
                     if (nextActivePipeY > activePipeY) {

@@ -43,9 +43,9 @@ namespace EduUtils.Sound {
             return new SoundClip(clip, getLayerByName(layerName));
         }
 
-        // Plays the clip through its own AudioSource at its layer's volume.
+        // Plays the clip through its own AudioSource, made at its first play, at its layer's volume.
         public AudibleSound Play(SoundClip sound) {
-            AudioSource source = holder.AddComponent<AudioSource>();
+            AudioSource source = sound.source != null ? sound.source : (sound.source = holder.AddComponent<AudioSource>());
             source.clip = sound.clip;
             source.volume = sound.layer.Volume;
             source.Play();

@@ -134,7 +134,7 @@ public class DressCleanerGame : EduUtils.Interface.MainGameScript
 							{
 								if(alreadyClicked[j].transform.GetChild(2).name == currentWord.groups[i])
 								{
-									alreadyClicked.RemoveAt(j);
+									alreadyClicked.RemoveAt(j--);
 								}
 							}
 						}

@@ -26,7 +26,7 @@ public class BeeHolder : MonoBehaviour {
         // Offset parent from bottom of screen using child(ren) distance from parent
         float destination = BOTTOM_OF_SCREEN + topLocalPosition;
         // vector to destination
-        float newYCoord = Mathf.Abs(transform.position.y - topLocalPosition);
+        float newYCoord = Mathf.Abs(transform.position.y - destination);
         // move parent by offset
         transform.DOMoveY(destination, tCalc.calcTime(newYCoord)).SetEase(Ease.Linear);
     }

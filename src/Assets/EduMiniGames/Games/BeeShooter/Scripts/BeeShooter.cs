@@ -86,6 +86,12 @@ public class BeeShooter : MainGameScript {
         // If the level is not complete
         if (currentHolder.transform.childCount > 0)
         {
+            // A ball still flying or reaching a hex is spent, and the next one loaded
+            if (!canShoot)
+            {
+                currentBall.transform.DOKill();
+                doneShoot(currentBall);
+            }
             isMoving = false;
             canShoot = false;
             currentHolder.transform.DOKill();
