@@ -129,7 +129,7 @@ public class DecolorizeBear : MainGameScript {
 					return;
 	
 				//CLICK DE BINE
-				int targetSyllabe = (int)targetController.bottleSyllabe.CurrentChildIndex;
+				int targetSyllabe = targetController.bottleSyllabe.CurrentChildIndex;
 				if (targetSyllabe == goodSyllabeIndex)
 				{
 					Debug.Log("GOOD CLICK");
@@ -167,7 +167,7 @@ public class DecolorizeBear : MainGameScript {
 					sManager.Play(badFXClip);
 					
 					targetController.canBeClicked = false;
-					ParticleSystemCleaner effect = (ParticleSystemCleaner) Instantiate(badEffectPrefab, target.transform.position, Quaternion.identity);
+					ParticleSystemCleaner effect = Instantiate(badEffectPrefab, target.transform.position, Quaternion.identity);
 					effect.transform.parent = target.transform;
 					
 					if (this.lifeHUD.decreaseLifes()== 0){
@@ -186,12 +186,12 @@ public class DecolorizeBear : MainGameScript {
 
 	void ExplodeBottle(GameObject targetBottle, int spotToClean)
 	{
-		ParticleSystemCleaner effectOK = (ParticleSystemCleaner) Instantiate(goodEffectPrefab, targetBottle.transform.position, Quaternion.identity); 
+		ParticleSystemCleaner effectOK = Instantiate(goodEffectPrefab, targetBottle.transform.position, Quaternion.identity); 
 		sManager.Play(goodFXClip);
 		
 		BottleController targetController = targetBottle.GetComponent<BottleController>();
 		//remove syllabe from used list
-		RemoveSyllabeFromUsedList((int)targetController.bottleSyllabe.CurrentChildIndex);
+		RemoveSyllabeFromUsedList(targetController.bottleSyllabe.CurrentChildIndex);
 		targetBottle.SetActive(false);
 		
 		//pornesc Invoke pentru toate sticlele, astfel ca va fi doar una!
@@ -220,7 +220,7 @@ public class DecolorizeBear : MainGameScript {
 			bearHeadChangeNr = 0;
 			
 			//verific daca mai poate sa mearga sau sa mai fac un ON
-			int nextIndex = (int)bearHead.CurrentChildIndex + 1;
+			int nextIndex = bearHead.CurrentChildIndex + 1;
 			if ( nextIndex < bearHead.children.Length )
 			{
 				bearHead.setCurrentChildIndex(nextIndex);
@@ -294,7 +294,7 @@ public class DecolorizeBear : MainGameScript {
                 Tweener tempTween = bottleController.thisTweener;
                 if (tempTween != null && tempTween.IsPlaying() && tempTween.Elapsed(true) <= 2)
                 {
-                    availableSyllabes.Add((int)bottleController.bottleSyllabe.CurrentChildIndex);
+                    availableSyllabes.Add(bottleController.bottleSyllabe.CurrentChildIndex);
                 }
             }
 			

@@ -96,8 +96,8 @@ public class FindIntruss : MainGameScript
                 if (canClick && canRelistenSound)
                 {
                     int index = Array.IndexOf(relistenButtons, target);
-                    int sentenceIndex = (int)Words[index].CurrentChildIndex;
-                    int imageIndex = (int)Words[index].CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
+                    int sentenceIndex = Words[index].CurrentChildIndex;
+                    int imageIndex = Words[index].CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
                     if (reListenSound != null)
                     {
                         if (!reListenSound.isPlaying)
@@ -218,8 +218,8 @@ public class FindIntruss : MainGameScript
 		{
 			signsSequence[i].DOMove(signsScenePosition[i], 1f).SetEase(Ease.InOutCubic);
 			yield return new WaitForSeconds(0.5f);
-			int targetGoodOrBadIndex = (int)Words[i].CurrentChildIndex;
-			int targetImageIndex = (int)Words[i].CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
+			int targetGoodOrBadIndex = Words[i].CurrentChildIndex;
+			int targetImageIndex = Words[i].CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
 			reListenSound = sManager.Play(speechFXClip[targetGoodOrBadIndex][targetImageIndex]);
             yield return new WaitForSeconds(reListenSound.Length);
 		}

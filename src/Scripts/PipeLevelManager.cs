@@ -65,7 +65,7 @@ public class PipeLevelManager : EduUtils.Interface.MainGameScript {
 
     void showLevel() {
         currentEndObjectIndex = rndEndObject.getRandom(false);
-        startObjectSequence.setCurrentChildIndex((int)words[currentEndObjectIndex].CurrentChildIndex);
+        startObjectSequence.setCurrentChildIndex(words[currentEndObjectIndex].CurrentChildIndex);
 
         int startObjectPosition = rndStartObjectPosition.getRandom(false);
         startObjectTransform.position = startObjectPositions[startObjectPosition].position;
@@ -75,7 +75,7 @@ public class PipeLevelManager : EduUtils.Interface.MainGameScript {
             currentPipeGame = null;
         }
 
-        currentPipeGame = Instantiate(levels[currentLevel], Vector3.zero, Quaternion.identity) as PipeGameLevel;
+        currentPipeGame = Instantiate(levels[currentLevel], Vector3.zero, Quaternion.identity);
         currentPipeGame.gameObject.SetActive(true);
         currentPipeGame.DoSound += DoSound;
         currentPipeGame.EndLevel += levelEndGood;

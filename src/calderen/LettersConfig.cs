@@ -97,7 +97,7 @@ public class LettersConfig : MainGameScript
                 return;
             }
 
-            int currentLetterSequenceIndex = (int)letters[index].CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
+            int currentLetterSequenceIndex = letters[index].CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
             //First click
             if (!isRollShowing)
             {

@@ -65,7 +65,7 @@ public class BottleController : MonoBehaviour
             return;
         }
 
-        mainScript.RemoveSyllabeFromUsedList((int)bottleSyllabe.CurrentChildIndex);
+        mainScript.RemoveSyllabeFromUsedList(bottleSyllabe.CurrentChildIndex);
 
         Invoke("StartBottleMove", Random.Range(0.0f, maxWaitTimeUntilMoveStart));
     }

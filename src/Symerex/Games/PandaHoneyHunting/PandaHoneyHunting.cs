@@ -89,8 +89,8 @@ public class PandaHoneyHunting : MainGameScript
         if (type == MouseEventType.MOUSE_CLICK && canClick && canRelistenSound)
         {
             int targetIndex = Array.IndexOf(relistenButtons, target);
-            int targetGoodOrBadIndex = (int)symbols[targetIndex].CurrentChildIndex;
-            int targetImageIndex = (int)symbolSequences[targetIndex][targetGoodOrBadIndex].CurrentChildIndex;
+            int targetGoodOrBadIndex = symbols[targetIndex].CurrentChildIndex;
+            int targetImageIndex = symbolSequences[targetIndex][targetGoodOrBadIndex].CurrentChildIndex;
 
             if (reListenSound != null)
             {
@@ -232,8 +232,8 @@ public class PandaHoneyHunting : MainGameScript
             beehives[i].transform.DOMoveY(beehiveMoveDownYPos, beehiveMoveDownTime).SetEase(Ease.Linear);
             yield return new WaitForSeconds(beehiveMoveDownTime);
 
-            int targetGoodOrBadIndex = (int)symbols[i].CurrentChildIndex;
-            int targetImageIndex = (int)symbolSequences[i][targetGoodOrBadIndex].CurrentChildIndex;
+            int targetGoodOrBadIndex = symbols[i].CurrentChildIndex;
+            int targetImageIndex = symbolSequences[i][targetGoodOrBadIndex].CurrentChildIndex;
 
             reListenSound = sManager.Play(speechFXClip[targetGoodOrBadIndex][targetImageIndex]);
             yield return new WaitForSeconds(reListenSound.Length);

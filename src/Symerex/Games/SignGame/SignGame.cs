@@ -88,12 +88,12 @@ public class SignGame : MainGameScript
             if(signs[targetIndex].isGood)
             {
                 targetGoodOrBadIndex = 0; //good
-                targetImageIndex = (int)signs[targetIndex].good.CurrentChildIndex;
+                targetImageIndex = signs[targetIndex].good.CurrentChildIndex;
             }
             else
             {
                 targetGoodOrBadIndex = 1; //bad
-                targetImageIndex = (int)signs[targetIndex].bad.CurrentChildIndex;
+                targetImageIndex = signs[targetIndex].bad.CurrentChildIndex;
             }
 
 
@@ -228,12 +228,12 @@ public class SignGame : MainGameScript
             if (signs[i].isGood)
             {
                 targetGoodOrBadIndex = 0; //good
-                targetImageIndex = (int)signs[i].good.CurrentChildIndex;
+                targetImageIndex = signs[i].good.CurrentChildIndex;
             }
             else
             {
                 targetGoodOrBadIndex = 1; //bad
-                targetImageIndex = (int)signs[i].bad.CurrentChildIndex;
+                targetImageIndex = signs[i].bad.CurrentChildIndex;
             }
 
             reListenSound = sManager.Play(speechFXClip[targetGoodOrBadIndex][targetImageIndex]);

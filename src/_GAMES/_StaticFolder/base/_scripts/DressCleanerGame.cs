@@ -247,7 +247,7 @@ public class DressCleanerGame : EduUtils.Interface.MainGameScript
 		
 		for(int i=0; i<pickedLetters.Count;i++)
 		{
-			GameObject groupGO = Instantiate(letterPrefabs[pickedLetters[i]]) as GameObject;
+			GameObject groupGO = Instantiate(letterPrefabs[pickedLetters[i]]);
 			groupGO.transform.parent = buttons[i].transform;
 			groupGO.transform.localPosition = Vector3.zero;
 			
