@@ -75,10 +75,10 @@ public class DecolorizeBear : MainGameScript {
 		sManager.getLayerByName("SFX").Volume = SaveDataManager.getInstance().sfxVolume;
 		sManager.getLayerByName("VOICE").Volume = SaveDataManager.getInstance().voiceVolume;
 		
-		relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(RelistenButtonClicked);
+		relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += RelistenButtonClicked;
 
 		foreach (GameObject bottle in bottles) {
-			bottle.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(BottleClicked);
+			bottle.GetOrAddComponent<MouseEventSystem>().MouseEvent += BottleClicked;
 		}
 		
 		usedSyllabeIndexes = new List<int>();
@@ -210,7 +210,7 @@ public class DecolorizeBear : MainGameScript {
 		spotsInUse[spotToClean].SetActive(false);
 		
 		//restart bottle ready to be clicked
-		targetBottle.GetComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(BottleClicked);
+		targetBottle.GetComponent<MouseEventSystem>().MouseEvent += BottleClicked;
 
 		
 		//change Bear Head;

@@ -68,10 +68,10 @@ public class FindIntruss : MainGameScript
 
 
         foreach (GameObject button in relistenButtons)     
-            button.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(RelistenButtonClicked);
+            button.GetOrAddComponent<MouseEventSystem>().MouseEvent += RelistenButtonClicked;
 
         foreach (GameObject sign in Signs)
-            sign.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(ValidateSequence);
+            sign.GetOrAddComponent<MouseEventSystem>().MouseEvent += ValidateSequence;
 
 		//Giving initial values to base Positions
 		signsInitialPosition = new Vector3[signsSequence.Length];

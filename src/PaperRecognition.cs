@@ -30,7 +30,7 @@ public class PaperRecognition : MonoBehaviour {
     {
         initialPosition = paperPosition[0].transform.position;
         foreach (GameObject blokSign in blokSigns)
-            blokSign.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(checkEquality);
+            blokSign.GetOrAddComponent<MouseEventSystem>().MouseEvent += checkEquality;
 
         DoStart();
     }

@@ -65,7 +65,7 @@ public class CreamSelectorGame : MainGameScript {
 		sManager.getLayerByName("VOICE").Volume = SaveDataManager.getInstance().voiceVolume;
 
 		//Listener
-		relistenLetterButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += new EduUtils.Events.GenericMouseEvent<GameObject>.MouseDelegate(RelistenLetterButtonClicked);
+		relistenLetterButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += RelistenLetterButtonClicked;
 		
 		foreach(CreamScript c in creams) {
 			c.ListenClicked += Cream_ListenClicked;
