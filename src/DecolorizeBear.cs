@@ -154,9 +154,8 @@ public class DecolorizeBear : MainGameScript {
                     
                     //trimit sticla SPRE SPOT
 					int spotToClean = rndSpot.getRandom();                
-					float moveToSpotDuration = BottleMoveToDirtTime;
-                    target.transform.DOMove(spotsInUse[spotToClean].transform.position, moveToSpotDuration).SetEase(Ease.Linear);
-                    target.transform.DOShakeRotation(0.5f, 90, 10, 90, true).SetEase(Ease.Linear).SetDelay(moveToSpotDuration).OnComplete(() =>
+                    target.transform.DOMove(spotsInUse[spotToClean].transform.position, BottleMoveToDirtTime).SetEase(Ease.Linear);
+                    target.transform.DOShakeRotation(0.5f, 90, 10, 90, true).SetEase(Ease.Linear).SetDelay(BottleMoveToDirtTime).OnComplete(() =>
                     {
                         ExplodeBottle(target, spotToClean);
                     });
@@ -186,7 +185,7 @@ public class DecolorizeBear : MainGameScript {
 
 	void ExplodeBottle(GameObject targetBottle, int spotToClean)
 	{
-		ParticleSystemCleaner effectOK = Instantiate(goodEffectPrefab, targetBottle.transform.position, Quaternion.identity); 
+		Instantiate(goodEffectPrefab, targetBottle.transform.position, Quaternion.identity);
 		sManager.Play(goodFXClip);
 		
 		BottleController targetController = targetBottle.GetComponent<BottleController>();

@@ -173,8 +173,7 @@ public class FindIntruss : MainGameScript
 
             ObjectSequence IntrusInSequenceWord = Words[IntrusIndex].CurrentChild.GetComponent<ObjectSequence>();
 			Randomizer localRanIW = new Randomizer(IntrusInSequenceWord.children, true);
-            int localRanIW_int = localRanIW.getRandom();
-            IntrusInSequenceWord.setCurrentChildIndex(localRanIW_int);
+            IntrusInSequenceWord.setCurrentChildIndex(localRanIW.getRandom());
 			
 			Randomizer localWordRnd = new Randomizer(0, 7, true);
             do {
