@@ -90,7 +90,7 @@ public class LetterSoundScript : MainGameScript
         Words.setCurrentChildIndex(randomIndex);
         LetterInteract = Letters[randomIndex].GetComponentsInChildren<Transform>();
 
-        StartCoroutine(Couritine());
+        StartCoroutine(ShowLetters());
 
         GoodLetterIndex = new Randomizer(LetterInteract);
         // Theres is no 0
@@ -136,7 +136,7 @@ public class LetterSoundScript : MainGameScript
             reListenSound = sManager.Play(speechFXClip[speechIndex]);
     }
 
-    IEnumerator Couritine()
+    IEnumerator ShowLetters()
     {
 
         for (int i = 1; i < LetterInteract.Length; i++)
