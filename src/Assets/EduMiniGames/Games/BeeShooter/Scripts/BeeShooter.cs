@@ -121,7 +121,7 @@ public class BeeShooter : MainGameScript {
      */
     private void createMissingBalls()
     {
-        while (balls.Count < 5)
+        while (balls.Count < ballPositions.Length)
         {
             ObjectSequence newBall = Instantiate(ballPrefab);
             newBall.setCurrentChildIndex(ballColorRandom.getRandom());
