@@ -45,7 +45,9 @@ namespace EduUtils.Sound {
 
         // Plays the clip through its own AudioSource, made at its first play, at its layer's volume.
         public AudibleSound Play(SoundClip sound) {
-            AudioSource source = sound.source != null ? sound.source : (sound.source = holder.AddComponent<AudioSource>());
+            if (sound.source == null)
+                sound.source = holder.AddComponent<AudioSource>();
+            AudioSource source = sound.source;
             source.clip = sound.clip;
             source.volume = sound.layer.Volume;
             source.Play();
